@@ -85,6 +85,33 @@ namespace ZalreTia
 
         public Keys CloseShortcut { get; set; } = Keys.F4;
 
+        public TimerForm()
+        {
+            InitializeComponent();
+            _errorUpdateHandler = ProcessQueueErrors;
+
+            LoadAndApplyFont();
+            LoadSettings();
+            // Ticks is stored as a string of ticks; KillMode and CloseShortcut as ints.
+            long.TryParse(RegistryManager.Instance.GetString("Ticks", "0"), out remainingTimeTicks);
+            killMode = (__KillMode)RegistryManager.Instance.GetInt("KillMode", (int)__KillMode.Closer);
+            CloseShortcut = (Keys)RegistryManager.Instance.GetInt("CloseShortcut", (int)CloseShortcut);
+
+            blankForm = new BlankForm();
+            drawingForm = new DrawingForm { Owner = blankForm };
+            blankForm.FormClosing += TimerForm_FormClosing;
+            drawingForm.FormClosing += TimerForm_FormClosing;
+
+            // Created even when the port is missing: the tick calls it every 5 s.
+            serialRF = new TokSerialRF { ComPort = RegistryManager.Instance.GetString("RF-COMPort", "COM1") };
+            serialRF.OpenSerialPort();
+
+            AttachMouseDownEvent(this);
+
+            CreateWebSocket();
+            new Thread(() => SendPing()) { IsBackground = true }.Start();
+        }
+
         BlankForm blankForm = null;
         DrawingForm drawingForm = null;
         TouchCardForm touchCardForm = null;
@@ -130,6 +157,7 @@ namespace ZalreTia
                     // manager.
                     this.touchCardForm.SetWebSocketManager(this.webSocketManager);
                 }
+                this.settingForm?.SetWebsockManager(this.webSocketManager);
             };
             this.webSocketManager.OnDisconnected += (s, reason) =>
             {
@@ -635,7 +663,7 @@ namespace ZalreTia
                 {
                     try
                     {
-                        var card = RFReader.Instance.Dequeue();
+                        var card = Singleton<RFReader>.Instance.Dequeue();
                         if (!string.IsNullOrEmpty(card))
                             OnCardRead(card);
                     }
