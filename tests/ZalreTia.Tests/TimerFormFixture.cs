@@ -35,10 +35,11 @@ namespace ZalreTia.Tests
 
     /// <summary>
     /// One TimerForm, as Program.Main starts it, on its own UI thread, logged in to a WebSocket
-    /// server on 127.0.0.1 that stands in for the shop server. Its ping loop never ends, so all
-    /// the form's tests share it. The registry key HKCU\Software\ZalreTia is set anew.
+    /// server on 127.0.0.1 that stands in for the shop server, and reading cards from a pty.
+    /// Its ping loop never ends, so all the form's tests share it. The registry key
+    /// HKCU\Software\ZalreTia is set anew.
     /// </summary>
-    public class TimerFormFixture
+    public class TimerFormFixture : IDisposable
     {
         public const long StoredTicks = 3723 * 10_000_000L; // 01:02:03
         public const Keys StoredShortcut = Keys.Control | Keys.Alt | Keys.F4;
@@ -47,6 +48,7 @@ namespace ZalreTia.Tests
         readonly List<JObject> received = new List<JObject>();
         readonly List<string> statuses = new List<string>();
 
+        public readonly Pty Reader = new Pty(91);
         public TimerForm Form;
         public TimerForm.__KillMode StartKillMode;
         public Keys StartShortcut;
@@ -73,6 +75,7 @@ namespace ZalreTia.Tests
             registry.SetInt("positionIndex", 2);
             registry.SetInt("KillMode", (int)TimerForm.__KillMode.Killer);
             registry.SetInt("CloseShortcut", (int)StoredShortcut);
+            registry.SetString("RF-COMPort", Reader.Device);
 
             var shown = new ManualResetEventSlim();
             var thread = new Thread(() =>
@@ -96,6 +99,8 @@ namespace ZalreTia.Tests
             StartLocation = Ui(() => Form.Location);
             WaitFor("LOGIN", 0);
         }
+
+        public void Dispose() => Reader.Dispose();
 
         internal void Record(JObject message)
         {
@@ -136,6 +141,16 @@ namespace ZalreTia.Tests
         public int StatusMark()
         {
             lock (statuses) return statuses.Count;
+        }
+
+        public List<JObject> ReceivedSince(int mark)
+        {
+            lock (received) return received.Skip(mark).ToList();
+        }
+
+        public List<string> StatusesSince(int mark)
+        {
+            lock (statuses) return statuses.Skip(mark).ToList();
         }
 
         /// <summary>The first message with this action received at or after index from.</summary>

@@ -191,5 +191,40 @@ namespace ZalreTia.Tests
             Assert.Equal("Ctrl + Shift + Q", f.Ui(() => Text(settings, "textBoxCloseShortcut")));
             f.Ui(() => settings.Hide());
         }
+
+        [Fact]
+        public void RebootAndShutdown_ReachExitWindowsExWithoutError()
+        {
+            var mark = f.StatusMark();
+            f.Send(new { ID = "REBOOT_PC" });
+            f.Send(new { ID = "SHUTDOWN_PC" });
+            f.Send(new { ID = "PING" });
+            f.WaitForStatus("{\"ID\":\"PING\"}", mark);
+            var statuses = f.StatusesSince(mark);
+            Assert.Contains("PC 재부팅을 수행합니다...", statuses);
+            Assert.Contains("PC 전원을 종료합니다...", statuses);
+            Assert.DoesNotContain(statuses, status => status.StartsWith("[ERR]"));
+        }
+
+        [Fact]
+        public void Drag_SnapsToTheNearestPlaceAndASecondPressOpensTheAdminPrompt()
+        {
+            var onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            Action press = () => onMouseDown.Invoke(f.Form.Controls["labelTime"], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+            var area = f.Ui(() => Screen.PrimaryScreen.WorkingArea);
+            var bottomLeft = f.Ui(() => new Point(area.Left, area.Bottom - f.Form.Height));
+            f.Ui(() => f.Form.Location = new Point(bottomLeft.X + 40, bottomLeft.Y - 30));
+
+            f.Ui(press);
+            Assert.Equal(bottomLeft, f.Ui(() => f.Form.Location));
+            Assert.Equal(5, RegistryManager.Instance.GetInt("positionIndex", -1));
+
+            f.Form.BeginInvoke(press);
+            AdminAuthForm auth = null;
+            Wait.Until(() => (auth = f.OpenForm<AdminAuthForm>()) != null);
+            f.Click(auth, "buttonCancel");
+            Wait.Until(() => f.OpenForm<AdminAuthForm>() == null);
+            Assert.Null(f.OpenForm<SettingForm>());
+        }
     }
 }
