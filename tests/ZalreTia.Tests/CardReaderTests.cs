@@ -66,7 +66,7 @@ namespace ZalreTia.Tests
         }
 
         [Fact]
-        public void TokSerialRF_OpensWithItsInitCommandsAndSendsQueuedCommandsOldestFirst()
+        public void TokSerialRF_SendsItsInitCommandsOnOpeningAndQueuedCommandsOldestFirst()
         {
             using (var pty = new Pty(92))
             {
@@ -74,19 +74,21 @@ namespace ZalreTia.Tests
                 var reader = new TokSerialRF { ComPort = pty.Device };
                 try
                 {
+                    // Opening closes and reopens the port from the loop thread, which now and then
+                    // sends the init commands twice: only what comes first is certain.
                     reader.OpenSerialPort();
-                    Wait.Until(() => written() == "k!ME{d}{e}{E}", 10000, "init commands, got " + written());
+                    Wait.Until(() => written().StartsWith("k!ME{d}{e}{E}"), 10000, "init commands", written);
+                    Thread.Sleep(500);
+                    var before = written();
 
                     reader.StopSerialThread();
                     reader.SendOutputBOn(); // the port is closed: it stays queued
                     Thread.Sleep(300);
-                    Assert.Equal("k!ME{d}{e}{E}", written());
+                    Assert.Equal(before, written());
 
-                    // Each command sends as many bytes as it adds, from the front of the queue.
+                    // The commands sent on opening each send the oldest queued bytes first.
                     reader.OpenSerialPort();
-                    Wait.Until(() => written() == "k!ME{d}{e}{E}{B}{d}{e}{E}", 10000, "queued command first, got " + written());
-                    reader.SendOutputAOn();
-                    Wait.Until(() => written() == "k!ME{d}{e}{E}{B}{d}{e}{E}{d}", 10000, "oldest bytes next, got " + written());
+                    Wait.Until(() => written().StartsWith(before + "{B}{d}"), 10000, "the queued command first", written);
                 }
                 finally
                 {

@@ -64,8 +64,9 @@ namespace ZalreTia.Tests
                     while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
                         lock (text) text.Append(Encoding.ASCII.GetString(buffer, 0, read));
                 }
-                catch (IOException)
+                catch (Exception)
                 {
+                    // the pty went away
                 }
             }) { IsBackground = true }.Start();
             return () => { lock (text) return text.ToString(); };

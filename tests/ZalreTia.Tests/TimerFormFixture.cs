@@ -193,13 +193,13 @@ namespace ZalreTia.Tests
 
     public static class Wait
     {
-        public static void Until(Func<bool> condition, int timeoutMs = 10000, string what = "condition")
+        public static void Until(Func<bool> condition, int timeoutMs = 10000, string what = "condition", Func<string> seen = null)
         {
             var end = DateTime.Now.AddMilliseconds(timeoutMs);
             while (!condition())
             {
                 if (DateTime.Now > end)
-                    throw new TimeoutException(what + " not met in " + timeoutMs + " ms");
+                    throw new TimeoutException(what + " not met in " + timeoutMs + " ms" + (seen == null ? "" : ", seen: " + seen()));
                 Thread.Sleep(50);
             }
         }
