@@ -157,18 +157,13 @@ namespace ZalreTia.Tests
         public JObject WaitFor(string action, int from, int timeoutMs = 10000)
         {
             JObject found = null;
-            Wait.Until(() =>
-            {
-                lock (received)
-                    found = received.Skip(from).FirstOrDefault(m => (string)m["action"] == action);
-                return found != null;
-            }, timeoutMs, "no " + action);
+            Wait.Until(() => (found = ReceivedSince(from).FirstOrDefault(m => (string)m["action"] == action)) != null, timeoutMs, "no " + action);
             return found;
         }
 
         public void WaitForStatus(string status, int from)
         {
-            Wait.Until(() => { lock (statuses) return statuses.Skip(from).Contains(status); }, 10000, "no status " + status);
+            Wait.Until(() => StatusesSince(from).Contains(status), 10000, "no status " + status);
         }
 
         /// <summary>Stops the PC as the server does: no time, not in use.</summary>
