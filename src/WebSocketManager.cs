@@ -192,16 +192,28 @@ public class WebSocketManager : IDisposable
     /// </summary>
     public void SendInQueue()
     {
-        if (IsConnected == true)
+        // Disconnect may clear _ws at any moment, so this pass keeps the socket it started with.
+        var ws = _ws;
+        if (IsConnected == true && ws != null)
         {
             if (_sendCompletedCallback != null)
             {
                 // Only one SendAsync runs at a time; if one is running this tick is skipped.
                 if (System.Threading.Interlocked.CompareExchange(ref _sending, 1, 0) == 1) return;
                 string text;
-                if (queueToSend.TryDequeue(out text))
+                if (queueToSend.TryPeek(out text))
                 {
-                    _ws.SendAsync(text, _sendCompletedCallback);
+                    // A socket that has begun closing refuses the send: the message then stays
+                    // first in the queue and the next send may start.
+                    try
+                    {
+                        ws.SendAsync(text, _sendCompletedCallback);
+                        queueToSend.TryDequeue(out text);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        System.Threading.Interlocked.Exchange(ref _sending, 0);
+                    }
                 }
                 else
                 {
@@ -252,9 +264,10 @@ public class WebSocketManager : IDisposable
     
     public void Dispose()
     {
-        // The drain task is cancelled before the socket is closed so no send starts on a closed
-        // socket.
+        // The drain task is cancelled and waited for before the socket is closed so no send
+        // starts on a closed socket, and the task no longer reads the token when it is disposed.
         _cts.Cancel();
+        Task.WaitAny(_taskSendInQueue);
         Disconnect();
         _cts.Dispose();
     }

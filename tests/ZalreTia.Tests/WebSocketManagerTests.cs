@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+using WebSocketSharp;
+using WebSocketSharp.Server;
+using Xunit;
+
+namespace ZalreTia.Tests
+{
+    public class WebSocketManagerTests
+    {
+        public class Recorder : WebSocketBehavior
+        {
+            internal static readonly List<string> Received = new List<string>();
+
+            protected override void OnMessage(MessageEventArgs e)
+            {
+                lock (Received) Received.Add(e.Data);
+            }
+        }
+
+        /// <summary>
+        /// A server that opens the WebSocket and then never answers the PC's close frame, so the
+        /// PC's socket stays closing for its wait time while Disconnect runs.
+        /// </summary>
+        static int ServerThatNeverAnswersTheClose(out TcpListener listener)
+        {
+            var server = listener = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Task.Run(() =>
+            {
+                var stream = server.AcceptTcpClient().GetStream();
+                var reader = new StreamReader(stream, Encoding.ASCII);
+                string line, key = null;
+                while ((line = reader.ReadLine()) != "")
+                    if (line.StartsWith("Sec-WebSocket-Key:"))
+                        key = line.Substring(18).Trim();
+                var accept = Convert.ToBase64String(SHA1.Create().ComputeHash(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
+                var answer = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
+                stream.Write(answer, 0, answer.Length);
+            });
+            return ((IPEndPoint)server.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void Send_WhileTheSocketIsClosingGoesOutAfterTheNextConnect()
+        {
+            var port = ServerThatNeverAnswersTheClose(out var closing);
+            var manager = new WebSocketManager($"ws://127.0.0.1:{port}/");
+            manager.Connect();
+            Wait.Until(() => manager.IsConnected);
+
+            var disconnect = Task.Run(() => manager.Disconnect());
+            System.Threading.Thread.Sleep(500);
+            manager.Send("queued while closing");
+            Assert.True(disconnect.Wait(15000), "Disconnect did not return");
+            closing.Stop();
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new WebSocketServer(IPAddress.Loopback, port);
+            server.AddWebSocketService<Recorder>("/");
+            server.Start();
+            try
+            {
+                manager.SetUrl($"ws://127.0.0.1:{port}/");
+                manager.Connect();
+                Wait.Until(() => { lock (Recorder.Received) return Recorder.Received.Contains("queued while closing"); }, 10000, "the queued message");
+                manager.Dispose();
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
+}
