@@ -137,6 +137,8 @@ namespace ZalreTia
         private void CreateWebSocket()
         {
             UpdateStatus("서버 연결중");
+            // The manager being replaced is disposed, so its queue-draining task ends with it.
+            this.webSocketManager?.Dispose();
             this.webSocketManager = new WebSocketManager(this.serverURL);
             this.webSocketManager.OnConnected += (s, e) =>
             {
@@ -206,7 +208,7 @@ namespace ZalreTia
                             this.remainingTimeTicks += TimeSpan.FromSeconds(addSecs).Ticks;
                             var timespan = TimeSpan.FromTicks(this.remainingTimeTicks);
                             RegistryManager.Instance.SetString("Ticks", this.remainingTimeTicks.ToString());
-                            this.touchCardForm.SetTime(string.Format("{0:D2}:{1:D2}:{2:D2}", timespan.Hours, timespan.Minutes, timespan.Seconds));
+                            this.touchCardForm.SetTime(string.Format("{0:D2}:{1:D2}:{2:D2}", (int)timespan.TotalHours, timespan.Minutes, timespan.Seconds));
 
                             this.touchCardForm.UpdateCardInfo(credit, time);
 
@@ -238,7 +240,7 @@ namespace ZalreTia
                                     int time = Convert.ToInt32(parsed["time"]);                                    
                                     EnsureTouchCardFormCreated();
                                     var timespan = TimeSpan.FromTicks(this.remainingTimeTicks);                                    
-                                    this.touchCardForm.SetTime(string.Format("{0:D2}:{1:D2}:{2:D2}", timespan.Hours, timespan.Minutes, timespan.Seconds));
+                                    this.touchCardForm.SetTime(string.Format("{0:D2}:{1:D2}:{2:D2}", (int)timespan.TotalHours, timespan.Minutes, timespan.Seconds));
                                     this.touchCardForm.SetCardInfo(index, cardID, credit, time);
 
                                     if (!touchCardForm.Visible)
@@ -292,6 +294,7 @@ namespace ZalreTia
                         int addService = Convert.ToInt32(parsed["time"]);
                         this.remainingTimeTicks += addService * 10_000_000L;
                         RegistryManager.Instance.SetString("Ticks", this.remainingTimeTicks.ToString());
+                        EnsureTouchCardFormCreated();
                         this.touchCardForm.CardIndex = -1;
                         this.touchCardForm.CardID = "";
                         this.touchCardForm.IsMaster = true;
@@ -765,10 +768,9 @@ namespace ZalreTia
                             this.HideBlankForm();
                         else
                             this.ShowBlankForm();
-                        // TimeSpan.Hours leaves out whole days, so 25 hours of credit shows as
-                        // 01:00:00.
+                        // Whole hours, days included: 25 hours of credit shows as 25:00:00.
                         var timespan = TimeSpan.FromTicks(this.remainingTimeTicks);
-                        var newText = string.Format("{0:D2}:{1:D2}:{2:D2}", timespan.Hours, timespan.Minutes, timespan.Seconds);
+                        var newText = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)timespan.TotalHours, timespan.Minutes, timespan.Seconds);
                         if (this.labelTime.Text != newText)
                         {
                             this.labelTime.Text = newText;

@@ -128,12 +128,15 @@ namespace ZalreTia.Tests
             Expect(new { ID = "ADD_TIME", time = 50 }, 50);
             Expect(new { ID = "RESET_TIME" }, 0);
 
-            var card = f.QueryCard();
+            // As before any card is read: no card window yet.
+            var cardField = typeof(TimerForm).GetField("touchCardForm", BindingFlags.NonPublic | BindingFlags.Instance);
+            f.Ui(() => { ((Form)cardField.GetValue(f.Form))?.Dispose(); cardField.SetValue(f.Form, null); });
             var mark = f.Mark();
             f.Send(new { ID = "ADD_SERVICE", time = 120 });
             Assert.Equal(120, (int)f.WaitFor("PC_START", mark)["ms"]);
             var stored = long.Parse(StoredTicks);
             Assert.InRange(stored, Seconds(110), Seconds(120));
+            var card = f.Ui(() => (TouchCardForm)cardField.GetValue(f.Form));
             Assert.True(f.Ui(() => card.IsMaster && card.CardID == "" && !card.Visible));
             f.Stop();
 
