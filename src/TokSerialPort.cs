@@ -151,9 +151,12 @@ public class TokSerialPort : IDisposable
     {
         try
         {
-            // Stopping first guarantees only one loop thread and one token source exist at a time;
-            // it also closes the port, so this must run before the port is opened.
+            // Stopping first guarantees only one loop thread and one token source exist at a time.
+            // The stop also closes the port, so a port that is already open is set aside meanwhile.
+            var openPort = SerialPort;
+            SerialPort = null;
             StopSerialThread();
+            SerialPort = openPort;
             cts = new CancellationTokenSource();
             isRunning = true;
             serialThread = new Thread(SerialThreadLoop) { IsBackground = true };

@@ -28,9 +28,8 @@ public class TokSerialRF : TokSerialPort
     public override void OpenSerialPort()
     {
         base.OpenSerialPort();
-        // IsRunning is false when the base open failed before the loop started, so no init
-        // commands are queued.
-        if (!IsRunning)
+        // No init commands are queued when the base open failed, whether or not the loop runs.
+        if (!IsOpen)
         {
             return;
         }
@@ -39,11 +38,14 @@ public class TokSerialRF : TokSerialPort
         if (!m_bInitialized)
         {
             // 리더기 통신 초기화
-            m_bufWrite[0] = (byte)'k';
-            m_bufWrite[1] = (byte)'!';
-            m_bufWrite[2] = (byte)'M';
-            m_bufWrite[3] = (byte)'E';
-            m_iSizeWrite = 4;
+            lock (writeLock)
+            {
+                m_bufWrite[0] = (byte)'k';
+                m_bufWrite[1] = (byte)'!';
+                m_bufWrite[2] = (byte)'M';
+                m_bufWrite[3] = (byte)'E';
+                m_iSizeWrite = 4;
+            }
 
             // SendSerialData writes the whole buffer and clears it, so the init bytes go out
             // before the output commands are appended.
@@ -349,7 +351,16 @@ public class TokSerialRF : TokSerialPort
     protected override void SendBlock(int bytes)
     {
         // 유효한 시리얼포트가 아니면 NG
-        if (SerialPort == null || !SerialPort.IsOpen) return;
+        if (SerialPort == null || !SerialPort.IsOpen)
+        {
+            // Commands stay queued while the port is closed until no other command fits; then
+            // the one just added is dropped, so the buffer never overflows.
+            lock (writeLock)
+            {
+                if (m_iSizeWrite > BUFFER_SIZE - 4) m_iSizeWrite -= bytes;
+            }
+            return;
+        }
         if (m_iSizeWrite >= bytes)
         {
             #region ASYNC

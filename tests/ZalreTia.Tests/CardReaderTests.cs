@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
@@ -74,11 +75,11 @@ namespace ZalreTia.Tests
                 var reader = new TokSerialRF { ComPort = pty.Device };
                 try
                 {
-                    // Opening closes and reopens the port from the loop thread, which now and then
-                    // sends the init commands twice: only what comes first is certain.
+                    // The port is open, and its init commands sent once, when opening returns.
                     reader.OpenSerialPort();
-                    Wait.Until(() => written().StartsWith("k!ME{d}{e}{E}"), 10000, "init commands", written);
+                    Assert.True(reader.IsOpen);
                     Thread.Sleep(500);
+                    Assert.Equal("k!ME{d}{e}{E}", written());
                     var before = written();
 
                     reader.StopSerialThread();
@@ -89,6 +90,25 @@ namespace ZalreTia.Tests
                     // The commands sent on opening each send the oldest queued bytes first.
                     reader.OpenSerialPort();
                     Wait.Until(() => written().StartsWith(before + "{B}{d}"), 10000, "the queued command first", written);
+
+                    // The port comes back but fails to open for a while: the failed tries queue
+                    // nothing, so it gets only its own commands once it opens.
+                    pty.Stop();
+                    File.Create(pty.Device).Dispose();
+                    Thread.Sleep(2500);
+                    File.Delete(pty.Device);
+                    pty.Start();
+                    written = pty.Collect();
+                    Wait.Until(() => written().Length >= 9, 10000, "the commands after reopening", written);
+                    Thread.Sleep(500);
+                    Assert.Equal("{d}{e}{E}", written());
+
+                    // More commands than the buffer holds while the port is closed.
+                    reader.StopSerialThread();
+                    for (int i = 0; i < 1500; i++)
+                        reader.SendOutputAOn();
+                    reader.OpenSerialPort();
+                    Wait.Until(() => written().StartsWith("{d}{e}{E}{A}"), 10000, "a command after the full buffer", written);
                 }
                 finally
                 {
