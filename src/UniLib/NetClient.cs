@@ -41,6 +41,8 @@ namespace UniLib
 
         // 수신 버퍼
         private byte[] _receiveBuffer = new byte[1024*16];
+        // Keeps the first bytes of a character split between two receives until the rest come.
+        private Decoder _decoder;
 
         protected string _receivedData = string.Empty;
 
@@ -53,6 +55,9 @@ namespace UniLib
         {
             try
             {
+                // A socket left from an earlier Connect is closed before it is replaced.
+                Close();
+                _decoder = Encoding.UTF8.GetDecoder();
                 // Create a TCP/IP socket.
                 _clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 _clientSocket.NoDelay = true; // 네이글 알고리즘 비활성화. 싱글/비동기 혼합 간에는 관계없으나 비동기 단일 처리인 경우 짧은 데이터가 로컬 큐에 머물 수 있으므로 사용
@@ -125,8 +130,12 @@ namespace UniLib
         /// </summary>
         private void ReceiveCallback(IAsyncResult ar)
         {
-            // A callback that arrives after Close set the socket to null is ignored.
-            if (State == ConnectState.Disconnected)
+            // A callback that arrives after Close set the socket to null, or for a socket that a
+            // later Connect replaced, is ignored; the lock lets a Close that is under way finish.
+            Lock();
+            bool stale = State == ConnectState.Disconnected || ar.AsyncState != _clientSocket;
+            Unlock();
+            if (stale)
             {
                 return;
             }
@@ -138,7 +147,9 @@ namespace UniLib
                 if (bytesRead > 0)
                 {
                     // Convert received bytes to string
-                    string data = Encoding.UTF8.GetString(_receiveBuffer, 0, bytesRead);
+                    char[] chars = new char[_decoder.GetCharCount(_receiveBuffer, 0, bytesRead)];
+                    _decoder.GetChars(_receiveBuffer, 0, bytesRead, chars, 0);
+                    string data = new string(chars);
                     Trace.WriteLine("Received: " + data);
 
                     if (_ParseReceivedData != null)
@@ -160,6 +171,10 @@ namespace UniLib
             {
                 Trace.WriteLine("Error during receive: " + ex.Message);
                 Close(); // socket.Close();
+            }
+            catch (ObjectDisposedException)
+            {
+                // Close disposed the socket while this callback ran.
             }
         }
 
@@ -243,10 +258,16 @@ namespace UniLib
                 Trace.WriteLine("Error during send: " + ex.Message);
                 Close(); // socket.Close();
             }
+            catch (ObjectDisposedException)
+            {
+                // Close disposed the socket while the send was pending.
+            }
         }
 
         public virtual void Close()
         {
+            // Holds Send's lock, so the socket is not closed between Send's check and its BeginSend.
+            Lock();
             try
             {
                 // Shutdown runs only on a connected socket; the socket is still disposed and
@@ -263,6 +284,10 @@ namespace UniLib
             catch (SocketException ex)
             {
                 Trace.WriteLine(ex.Message);
+            }
+            finally
+            {
+                Unlock();
             }
         }
 

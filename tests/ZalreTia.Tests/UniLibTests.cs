@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using UniLib;
 using Xunit;
@@ -46,9 +47,25 @@ namespace ZalreTia.Tests
                 Assert.Equal("PING", (string)line["action"]);
                 Assert.Equal(5, (int)line["ms"]);
 
-                var answer = Encoding.UTF8.GetBytes("pong");
-                server.GetStream().Write(answer, 0, answer.Length);
-                Wait.Until(() => { lock (received) return string.Concat(received) == "pong"; });
+                // "pong" and then a letter whose UTF-8 bytes arrive in two pieces.
+                var answer = Encoding.UTF8.GetBytes("pong가");
+                server.GetStream().Write(answer, 0, 5);
+                Thread.Sleep(300);
+                server.GetStream().Write(answer, 5, 2);
+                Wait.Until(() => { lock (received) return string.Concat(received) == "pong가"; });
+
+                // Connecting again replaces this connection, whose pending receive then ends.
+                var second = new TcpListener(IPAddress.Loopback, 0);
+                second.Start();
+                client.Connect("127.0.0.1", ((IPEndPoint)second.LocalEndpoint).Port).Wait();
+                using (var server2 = second.AcceptTcpClient())
+                {
+                    Thread.Sleep(300);
+                    Assert.Equal(NetClient.ConnectState.Connected, client.State);
+                    server2.GetStream().Write(answer, 0, 4);
+                    Wait.Until(() => { lock (received) return string.Concat(received) == "pong가pong"; });
+                }
+                second.Stop();
             }
             client.Close();
             Assert.Equal(NetClient.ConnectState.Disconnected, client.State);
