@@ -126,7 +126,8 @@ namespace ZalreTia
         private void buttonChangeRFComPort_Click(object sender, EventArgs e)
         {
             string newComPort = comboBoxRFComPort.SelectedItem as string;
-            if (_rfComPort != newComPort)
+            // Nothing is selected when the saved port is not among the ports found.
+            if (newComPort != null && _rfComPort != newComPort)
             {
                 _rfComPort = newComPort;
 
@@ -155,7 +156,7 @@ namespace ZalreTia
                 return;
             }
 
-            Singleton<RegistryManager>.Instance.SetString("AdminPassword", textBoxPassword.Text);
+            Singleton<RegistryManager>.Instance.SetString("AdminPassword", AdminAuthForm.HashPassword(textBoxPassword.Text));
             MessageBox.Show("비밀번호가 변경되었습니다.");
         }
 

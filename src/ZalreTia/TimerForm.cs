@@ -501,7 +501,7 @@ namespace ZalreTia
 
             if (this.adminAuthForm.ShowDialog(drawingForm) == DialogResult.OK)
             {
-                if (this.adminAuthForm.Password == RegistryManager.Instance.GetString("AdminPassword", "1397"))
+                if (AdminAuthForm.IsPassword(this.adminAuthForm.Password, RegistryManager.Instance.GetString("AdminPassword", "1397")))
                 {
                     this.EnsureSettingFormCreated();
                     this.settingForm.Show();

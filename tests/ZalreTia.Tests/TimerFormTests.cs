@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -151,14 +152,19 @@ namespace ZalreTia.Tests
         [Fact]
         public void Admin_RightPasswordOpensSettingsThatStoreShopInfoAndModes()
         {
-            var doubleClick = typeof(TimerForm).GetMethod("AllControl_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            f.Form.BeginInvoke(new Action(() => doubleClick.Invoke(f.Form, new object[] { f.Form, EventArgs.Empty })));
-            AdminAuthForm auth = null;
-            Wait.Until(() => (auth = f.OpenForm<AdminAuthForm>()) != null);
-            f.Ui(() => auth.Controls["textBoxPassword"].Text = "1397");
-            f.Click(auth, "buttonOK");
-            SettingForm settings = null;
-            Wait.Until(() => (settings = f.OpenForm<SettingForm>()) != null);
+            SettingForm OpenSettings(string password)
+            {
+                var doubleClick = typeof(TimerForm).GetMethod("AllControl_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                f.Form.BeginInvoke(new Action(() => doubleClick.Invoke(f.Form, new object[] { f.Form, EventArgs.Empty })));
+                AdminAuthForm auth = null;
+                Wait.Until(() => (auth = f.OpenForm<AdminAuthForm>()) != null);
+                f.Ui(() => auth.Controls["textBoxPassword"].Text = password);
+                f.Click(auth, "buttonOK");
+                SettingForm opened = null;
+                Wait.Until(() => (opened = f.OpenForm<SettingForm>()) != null);
+                return opened;
+            }
+            var settings = OpenSettings("1397");
 
             // A reconnect after the window opened: the window must use the new connection.
             var mark = f.Mark();
@@ -192,6 +198,16 @@ namespace ZalreTia.Tests
             f.Ui(() => onKeyDown.Invoke(settings.Controls["textBoxCloseShortcut"], new object[] { new KeyEventArgs(Keys.ControlKey | Keys.Control) }));
             Assert.Equal((int)shortcut, RegistryManager.Instance.GetInt("CloseShortcut", 0));
             Assert.Equal("Ctrl + Shift + Q", f.Ui(() => Text(settings, "textBoxCloseShortcut")));
+
+            // A new password is not stored as it is typed, and opens the settings from then on.
+            f.Ui(() => settings.Controls["textBoxPassword"].Text = settings.Controls["textBoxRePassword"].Text = "2468");
+            f.Form.BeginInvoke(new Action(() => ((Button)settings.Controls["buttonChangePassword"]).PerformClick()));
+            Form changed = null;
+            Wait.Until(() => (changed = f.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.GetType().Name.Contains("MessageBox")))) != null);
+            f.Ui(() => changed.Close());
+            Assert.DoesNotContain("2468", RegistryManager.Instance.GetString("AdminPassword", "2468"));
+            f.Ui(() => settings.Hide());
+            Assert.Same(settings, OpenSettings("2468"));
             f.Ui(() => settings.Hide());
         }
 
