@@ -27,8 +27,10 @@ namespace ZalreTia
                 Application.Run(new TimerForm()); // TimerForm 시작함
 
             }
-            catch
+            catch (Exception ex)
             {
+                // A start or run that fails says why before the program ends.
+                MessageBox.Show(ex.Message, "ZalreTia");
                 return;
             }
             finally
