@@ -26,15 +26,19 @@ namespace ZalreTia.Tests
 
         /// <summary>
         /// A server that opens the WebSocket and then never answers the PC's close frame, so the
-        /// PC's socket stays closing for its wait time while Disconnect runs.
+        /// PC's socket stays closing for its wait time while Disconnect runs. The task gives the
+        /// connection, which the caller keeps open.
         /// </summary>
-        static int ServerThatNeverAnswersTheClose(out TcpListener listener)
+        static Task<TcpClient> ServerThatNeverAnswersTheClose(out int port)
         {
-            var server = listener = new TcpListener(IPAddress.Loopback, 0);
+            var server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
-            Task.Run(() =>
+            port = ((IPEndPoint)server.LocalEndpoint).Port;
+            return Task.Run(() =>
             {
-                var stream = server.AcceptTcpClient().GetStream();
+                var connection = server.AcceptTcpClient();
+                server.Stop();
+                var stream = connection.GetStream();
                 var reader = new StreamReader(stream, Encoding.ASCII);
                 string line, key = null;
                 while ((line = reader.ReadLine()) != "")
@@ -43,14 +47,14 @@ namespace ZalreTia.Tests
                 var accept = Convert.ToBase64String(SHA1.Create().ComputeHash(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
                 var answer = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
                 stream.Write(answer, 0, answer.Length);
+                return connection;
             });
-            return ((IPEndPoint)server.LocalEndpoint).Port;
         }
 
         [Fact]
         public void Send_WhileTheSocketIsClosingGoesOutAfterTheNextConnect()
         {
-            var port = ServerThatNeverAnswersTheClose(out var closing);
+            var closing = ServerThatNeverAnswersTheClose(out var port);
             var manager = new WebSocketManager($"ws://127.0.0.1:{port}/");
             manager.Connect();
             Wait.Until(() => manager.IsConnected);
@@ -59,7 +63,7 @@ namespace ZalreTia.Tests
             System.Threading.Thread.Sleep(500);
             manager.Send("queued while closing");
             Assert.True(disconnect.Wait(15000), "Disconnect did not return");
-            closing.Stop();
+            closing.Result.Close();
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
