@@ -108,12 +108,12 @@ public class WebSocketManager : IDisposable
         _ws.OnClose += Ws_OnClose;
         _ws.OnError += Ws_OnError;
 
-        _ws.ConnectAsync();
-
-        // Reconnect flags are cleared as soon as the attempt starts, not when it succeeds; a
-        // failure must call Disconnect to reschedule.
+        // Reconnect flags are cleared as soon as the attempt starts, not when it succeeds, and
+        // before it can fail; a failure must call Disconnect to reschedule.
         toReconnect = false;
         reconnectStartTime = 0;
+
+        _ws.ConnectAsync();
     }
     /// <summary>
     /// 웹소켓 연결을 중단한다.

@@ -52,6 +52,24 @@ namespace ZalreTia.Tests
         }
 
         [Fact]
+        public void Connect_ThatIsRefusedAsksForAReconnect()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var manager = new WebSocketManager($"ws://127.0.0.1:{port}/");
+            manager.OnDisconnected += (s, reason) => manager.Disconnect(true);
+            // A refusal can come before Connect returns: each try must still ask for the next.
+            for (int i = 0; i < 100; i++)
+            {
+                manager.Connect();
+                Wait.Until(() => manager.ToReconnect, 5000, "a reconnect after try " + i);
+            }
+            manager.Dispose();
+        }
+
+        [Fact]
         public void Send_WhileTheSocketIsClosingGoesOutAfterTheNextConnect()
         {
             var closing = ServerThatNeverAnswersTheClose(out var port);
