@@ -57,10 +57,7 @@ namespace ZalreTia.Tests
 
         public TimerFormFixture()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
             server = new WebSocketServer(IPAddress.Loopback, port);
             ShopSession.Fixture = this;
             server.AddWebSocketService<ShopSession>("/");
@@ -101,6 +98,16 @@ namespace ZalreTia.Tests
         }
 
         public void Dispose() => Reader.Dispose();
+
+        /// <summary>A port on 127.0.0.1 that nothing listens on.</summary>
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
 
         internal void Record(JObject message)
         {

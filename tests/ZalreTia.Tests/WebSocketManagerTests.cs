@@ -54,11 +54,7 @@ namespace ZalreTia.Tests
         [Fact]
         public void Connect_ThatIsRefusedAsksForAReconnect()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var manager = new WebSocketManager($"ws://127.0.0.1:{port}/");
+            var manager = new WebSocketManager($"ws://127.0.0.1:{TimerFormFixture.FreePort()}/");
             manager.OnDisconnected += (s, reason) => manager.Disconnect(true);
             // A refusal can come before Connect returns: each try must still ask for the next.
             for (int i = 0; i < 100; i++)
@@ -83,10 +79,7 @@ namespace ZalreTia.Tests
             Assert.True(disconnect.Wait(15000), "Disconnect did not return");
             closing.Result.Close();
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            port = TimerFormFixture.FreePort();
             var server = new WebSocketServer(IPAddress.Loopback, port);
             server.AddWebSocketService<Recorder>("/");
             server.Start();
