@@ -195,7 +195,7 @@ public class TokSerialRF : TokSerialPort
         SendBlock(4);
         return true;
     }
-    public bool SendOuptputBillOn()
+    public bool SendOutputBillOn()
     {
         lock (writeLock)
         {

@@ -37,7 +37,7 @@ namespace ZalreTia
                 return cp;
             }
         }
-        Int64 lastStausUpdateTicks = 0;
+        Int64 lastStatusUpdateTicks = 0;
         public Int64 RemainingTimeTicks => remainingTimeTicks;
         Int64 remainingTimeTicks = 0;
         bool useMachine = false;
@@ -650,17 +650,17 @@ namespace ZalreTia
         }
 
         long _lastSavedTicks = 0;
-        bool _processingTimerUpate = false;
+        bool _processingTimerUpdate = false;
         bool _processingTimerExpired = false;
         void timerUpdate_Tick(object sender, EventArgs e)
         {
             // Guards against re-entry: a tick that is still running, for example one pumping
             // messages inside a form's Show, makes any nested tick return at once. The finally
             // block always clears the flag, even after an exception.
-            if (_processingTimerUpate == true) return;
+            if (_processingTimerUpdate == true) return;
             try
             {
-                _processingTimerUpate = true;
+                _processingTimerUpdate = true;
 
                 if (this.webSocketManager != null)
                 {
@@ -688,9 +688,9 @@ namespace ZalreTia
                     {
                         // Refreshes the status line and retries the output at most every 5 s
                         // (50,000,000 ticks). Status text set in between stays visible until then.
-                        if (DateTime.Now.Ticks - lastStausUpdateTicks > 50_000_000)
+                        if (DateTime.Now.Ticks - lastStatusUpdateTicks > 50_000_000)
                         {
-                            lastStausUpdateTicks = DateTime.Now.Ticks;
+                            lastStatusUpdateTicks = DateTime.Now.Ticks;
                             if (webSocketManager.IsConnected == true)
                             {
                                 labelStatus.ForeColor = Color.Lime;
@@ -794,7 +794,7 @@ namespace ZalreTia
             }
             finally
             {
-                _processingTimerUpate = false;
+                _processingTimerUpdate = false;
             }
         }
 
