@@ -17,7 +17,7 @@ namespace ZalreTia
         {
             this.label1 = new System.Windows.Forms.Label();
             this.textBoxShopID = new System.Windows.Forms.TextBox();
-            this.labelPassword = new System.Windows.Forms.Label();
+            this.labelMachineNumber = new System.Windows.Forms.Label();
             this.textBoxMachineNumber = new System.Windows.Forms.TextBox();
             this.buttonChangeShopInfo = new System.Windows.Forms.Button();
             this.labelComPort = new System.Windows.Forms.Label();
@@ -58,16 +58,16 @@ namespace ZalreTia
             this.textBoxShopID.TabIndex = 1;
             this.textBoxShopID.TabStop = false;
             // 
-            // labelPassword
+            // labelMachineNumber
             // 
-            this.labelPassword.Font = new System.Drawing.Font("굴림", 16F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(129)));
-            this.labelPassword.Location = new System.Drawing.Point(10, 50);
-            this.labelPassword.Margin = new System.Windows.Forms.Padding(0);
-            this.labelPassword.Name = "labelPassword";
-            this.labelPassword.Size = new System.Drawing.Size(192, 35);
-            this.labelPassword.TabIndex = 9;
-            this.labelPassword.Text = "기계 번호";
-            this.labelPassword.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.labelMachineNumber.Font = new System.Drawing.Font("굴림", 16F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(129)));
+            this.labelMachineNumber.Location = new System.Drawing.Point(10, 50);
+            this.labelMachineNumber.Margin = new System.Windows.Forms.Padding(0);
+            this.labelMachineNumber.Name = "labelMachineNumber";
+            this.labelMachineNumber.Size = new System.Drawing.Size(192, 35);
+            this.labelMachineNumber.TabIndex = 9;
+            this.labelMachineNumber.Text = "기계 번호";
+            this.labelMachineNumber.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // textBoxMachineNumber
             // 
@@ -260,7 +260,7 @@ namespace ZalreTia
             this.Controls.Add(this.comboBoxRFComPort);
             this.Controls.Add(this.labelComPort);
             this.Controls.Add(this.buttonChangeShopInfo);
-            this.Controls.Add(this.labelPassword);
+            this.Controls.Add(this.labelMachineNumber);
             this.Controls.Add(this.textBoxMachineNumber);
             this.Controls.Add(this.textBoxShopID);
             this.Controls.Add(this.label1);
@@ -281,7 +281,7 @@ namespace ZalreTia
         private System.Windows.Forms.Label labelCloseShortcut;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox textBoxShopID;
-        private System.Windows.Forms.Label labelPassword;
+        private System.Windows.Forms.Label labelMachineNumber;
         private System.Windows.Forms.TextBox textBoxMachineNumber;
         private System.Windows.Forms.Button buttonChangeShopInfo;
         private System.Windows.Forms.Label labelComPort;

@@ -80,7 +80,7 @@ namespace ZalreTia
             }
         }
 
-        public void SetWebsockManager(WebSocketManager webSocketManager)
+        public void SetWebSocketManager(WebSocketManager webSocketManager)
         {
             this.webSocketManager = webSocketManager;
         }

@@ -159,7 +159,7 @@ namespace ZalreTia
                     // manager.
                     this.touchCardForm.SetWebSocketManager(this.webSocketManager);
                 }
-                this.settingForm?.SetWebsockManager(this.webSocketManager);
+                this.settingForm?.SetWebSocketManager(this.webSocketManager);
             };
             this.webSocketManager.OnDisconnected += (s, reason) =>
             {
