@@ -51,10 +51,10 @@ namespace ZalreTia
                 if (useMachine != value)
                 {
                     if (value)
-                        webSocketManager?.SendPCStart(touchCardForm?.CardID, (int)(remainingTimeTicks / 10_000_000));                    
+                        webSocketManager?.SendPCStart(touchCardForm?.CardID, (int)(remainingTimeTicks / TimeSpan.TicksPerSecond));                    
                     else
                     {                        
-                        webSocketManager?.SendPCStop(touchCardForm?.CardID, (int)(remainingTimeTicks / 10_000_000));
+                        webSocketManager?.SendPCStop(touchCardForm?.CardID, (int)(remainingTimeTicks / TimeSpan.TicksPerSecond));
                         // Stopping through the property discards any remaining time locally after
                         // reporting it.
                         remainingTimeTicks = 0;                        
@@ -285,14 +285,14 @@ namespace ZalreTia
                         break;
                     case "ADD_TIME":
                         int addTime = Convert.ToInt32(parsed["time"]);
-                        // The L suffix makes the product long, so large values do not overflow
-                        // int. For example, 3600 s becomes 36,000,000,000 ticks.
-                        this.remainingTimeTicks += addTime * 10_000_000L;
+                        // TicksPerSecond is a long, so the product is long and large values do not
+                        // overflow int. For example, 3600 s becomes 36,000,000,000 ticks.
+                        this.remainingTimeTicks += addTime * TimeSpan.TicksPerSecond;
                         RegistryManager.Instance.SetString("Ticks", this.remainingTimeTicks.ToString());
                         break;
                     case "ADD_SERVICE":
                         int addService = Convert.ToInt32(parsed["time"]);
-                        this.remainingTimeTicks += addService * 10_000_000L;
+                        this.remainingTimeTicks += addService * TimeSpan.TicksPerSecond;
                         RegistryManager.Instance.SetString("Ticks", this.remainingTimeTicks.ToString());
                         EnsureTouchCardFormCreated();
                         this.touchCardForm.CardIndex = -1;
@@ -306,8 +306,8 @@ namespace ZalreTia
                             int deleteTime = Convert.ToInt32(parsed["time"]);
                             // A deduction larger than the remaining time clamps it to zero instead
                             // of going negative.
-                            if (this.remainingTimeTicks >= (deleteTime * 10_000_000L))
-                                this.remainingTimeTicks -= (deleteTime * 10_000_000L);
+                            if (this.remainingTimeTicks >= (deleteTime * TimeSpan.TicksPerSecond))
+                                this.remainingTimeTicks -= (deleteTime * TimeSpan.TicksPerSecond);
                             else
                                 this.remainingTimeTicks = 0;
                             RegistryManager.Instance.SetString("Ticks", this.remainingTimeTicks.ToString());
@@ -535,7 +535,7 @@ namespace ZalreTia
                 // DoubleClickTime is in milliseconds, and one millisecond is 10,000 ticks. A
                 // second left press inside that window opens the admin prompt instead of starting
                 // a drag.
-                if ((ticks - lastClickTicks) < 10000 * SystemInformation.DoubleClickTime)
+                if ((ticks - lastClickTicks) < TimeSpan.TicksPerMillisecond * SystemInformation.DoubleClickTime)
                 {                    
                     AllControl_DoubleClick(sender, e);
                     // Resets the timestamp so a third quick press starts a fresh pair rather than
@@ -742,7 +742,7 @@ namespace ZalreTia
                             // Persists the remaining time at most about once per second of drift
                             // (10,000,000 ticks) and always at zero. This keeps registry writes
                             // rare while the timer fires many times a second.
-                            if ((Math.Abs(_lastSavedTicks - this.remainingTimeTicks) >= 10_000_000) || (this.remainingTimeTicks == 0))
+                            if ((Math.Abs(_lastSavedTicks - this.remainingTimeTicks) >= TimeSpan.TicksPerSecond) || (this.remainingTimeTicks == 0))
                             {
                                 // Copies the value first so the background write stores this
                                 // tick's figure, not a later one. Task.Run keeps the registry
@@ -853,7 +853,7 @@ namespace ZalreTia
                     if (webSocketManager.IsConnected == true)
                     {
                         if (webSocketManager.ToSendPing == true)
-                            webSocketManager.SendPing((int)(this.remainingTimeTicks / 10_000_000));
+                            webSocketManager.SendPing((int)(this.remainingTimeTicks / TimeSpan.TicksPerSecond));
                     }
                     else
                     {

@@ -58,7 +58,7 @@ namespace ZalreTia
 
         void buttonUse_Click(object sender, EventArgs e)
         {
-            webSocketManager?.SendTouchCard(CardID, (int)(timerForm.RemainingTimeTicks / 10_000_000));
+            webSocketManager?.SendTouchCard(CardID, (int)(timerForm.RemainingTimeTicks / TimeSpan.TicksPerSecond));
         }
 
         void buttonStart_Click(object sender, EventArgs e)

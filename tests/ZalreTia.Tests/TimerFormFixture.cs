@@ -41,7 +41,7 @@ namespace ZalreTia.Tests
     /// </summary>
     public class TimerFormFixture : IDisposable
     {
-        public const long StoredTicks = 3723 * 10_000_000L; // 01:02:03
+        public const long StoredTicks = 3723 * TimeSpan.TicksPerSecond; // 01:02:03
         public const Keys StoredShortcut = Keys.Control | Keys.Alt | Keys.F4;
 
         readonly WebSocketServer server;

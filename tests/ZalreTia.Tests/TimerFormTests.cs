@@ -17,7 +17,7 @@ namespace ZalreTia.Tests
             f = fixture;
         }
 
-        static long Seconds(long seconds) => seconds * 10_000_000L;
+        static long Seconds(long seconds) => seconds * TimeSpan.TicksPerSecond;
 
         static string StoredTicks => RegistryManager.Instance.GetString("Ticks", "");
 
